@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ControllerType : MonoBehaviour
+{
+	public enum controllerType
+	{
+		keypad,
+		accelerometer
+	}
+
+	public ControllerType.controllerType _controllerType;
+
+	public Sprite enabledTexture;
+
+	private Sprite defaultTexture;
+
+	private Image sprite;
+
+	private void Awake()
+	{
+		// Captured before Update can swap the sprite, so this is the unhighlighted image restored
+		// later.
+		this.defaultTexture = base.GetComponent<Image>().sprite;
+		this.sprite = base.GetComponent<Image>();
+		// Every instance stores 1 and enables tilt on load, whichever option it represents, so
+		// tilt is active at start.
+		this.waseem();
+	}
+
+	public void Check()
+	{
+		if (this._controllerType == ControllerType.controllerType.keypad)
+		{
+			PlayerPrefs.SetInt("ControllerType", 0);
+			// A Player may not exist in this scene; DontRequireReceiver keeps the message silent
+			// if nothing handles it.
+			if (GameObject.FindGameObjectWithTag("Player"))
+			{
+				GameObject.FindGameObjectWithTag("Player").SendMessage("DisableAccelerometer", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		if (this._controllerType == ControllerType.controllerType.accelerometer && GameObject.FindGameObjectWithTag("Player"))
+		{
+			GameObject.FindGameObjectWithTag("Player").SendMessage("EnableAccelerometer", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	public void waseem()
+	{
+		PlayerPrefs.SetInt("ControllerType", 1);
+		if (GameObject.FindGameObjectWithTag("Player"))
+		{
+			GameObject.FindGameObjectWithTag("Player").SendMessage("EnableAccelerometer", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	/// <summary>
+	/// Reads the saved value every frame, so pressing one button also clears the other's highlight.
+	/// 0 means keypad, 1 means tilt.
+	/// </summary>
+	private void Update()
+	{
+		if (PlayerPrefs.GetInt("ControllerType") == 0 && this._controllerType == ControllerType.controllerType.keypad && this.sprite.sprite != this.enabledTexture)
+		{
+			this.sprite.sprite = this.enabledTexture;
+		}
+		if (PlayerPrefs.GetInt("ControllerType") == 1 && this._controllerType == ControllerType.controllerType.keypad && this.sprite.sprite != this.defaultTexture)
+		{
+			this.sprite.sprite = this.defaultTexture;
+		}
+		if (PlayerPrefs.GetInt("ControllerType") == 1 && this._controllerType == ControllerType.controllerType.accelerometer && this.sprite.sprite != this.enabledTexture)
+		{
+			this.sprite.sprite = this.enabledTexture;
+		}
+		if (PlayerPrefs.GetInt("ControllerType") == 0 && this._controllerType == ControllerType.controllerType.accelerometer && this.sprite.sprite != this.defaultTexture)
+		{
+			this.sprite.sprite = this.defaultTexture;
+		}
+	}
+}

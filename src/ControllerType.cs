@@ -40,9 +40,9 @@ public class ControllerType : MonoBehaviour
 				GameObject.FindGameObjectWithTag("Player").SendMessage("DisableAccelerometer", SendMessageOptions.DontRequireReceiver);
 			}
 		}
-		if (this._controllerType == ControllerType.controllerType.accelerometer && GameObject.FindGameObjectWithTag("Player"))
+		if (this._controllerType == ControllerType.controllerType.accelerometer)
 		{
-			GameObject.FindGameObjectWithTag("Player").SendMessage("EnableAccelerometer", SendMessageOptions.DontRequireReceiver);
+			this.waseem();
 		}
 	}
 

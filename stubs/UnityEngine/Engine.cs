@@ -66,7 +66,7 @@ namespace UnityEngine
 				b.Call("Start");
 			}
 			foreach (var b in Object.FindObjectsOfType<MonoBehaviour>())
-				if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed)
+				if (b.enabled && b.gameObject.activeInHierarchy)
 					b.Call("Update");
 			foreach (var g in doomed.OfType<GameObject>())
 				Remove(g);

@@ -152,77 +152,11 @@ public class Showroom : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stat targets are looked up with carIndex as it is on entry, before the step below. They are
-	/// set even when the cooldown blocks the change. Indices above 9 leave them unchanged.
+	/// Stat targets are looked up with carIndex after the step, for the car that is spawned. Inside
+	/// the cooldown nothing changes. Indices above 9 leave them unchanged.
 	/// </summary>
 	public void positiveCarIndex()
 	{
-        //speed & acceleration
-        if (carIndex == 0)
-            acc = 0.2f;
-        else if (carIndex == 1)
-            acc = 0.4f;
-        else if (carIndex == 2)
-            acc = 0.5f;
-        else if (carIndex == 3)
-            acc = 0.6f;
-        else if (carIndex == 4)
-            acc = 0.4f;
-        else if (carIndex == 5)
-            acc = 0.6f;
-        else if (carIndex == 6)
-            acc = 0.7f;
-        else if (carIndex == 7)
-            acc = 0.5f;
-        else if (carIndex == 8)
-            acc = 0.8f;
-        else if (carIndex == 9)
-            acc = 0.6f;
-
-        //handling
-        if (carIndex == 0)
-            handle = 0.5f;
-        else if (carIndex == 1)
-            handle = 0.3f;
-        else if (carIndex == 2)
-            handle = 0.6f;
-        else if (carIndex == 3)
-            handle = 0.4f;
-        else if (carIndex == 4)
-            handle = 0.8f;
-        else if (carIndex == 5)
-            handle = 0.5f;
-        else if (carIndex == 6)
-            handle = 0.7f;
-        else if (carIndex == 7)
-            handle = 0.4f;
-        else if (carIndex == 8)
-            handle = 0.6f;
-        else if (carIndex == 9)
-            handle = 0.8f;
-
-        //breaking
-        if (carIndex == 0)
-            break1 = 0.4f;
-        else if (carIndex == 1)
-            break1 = 0.5f;
-        else if (carIndex == 2)
-            break1 = 0.7f;
-        else if (carIndex == 3)
-            break1 = 0.4f;
-        else if (carIndex == 4)
-            break1 = 0.5f;
-        else if (carIndex == 5)
-            break1 = 0.7f;
-        else if (carIndex == 6)
-            break1 = 0.7f;
-        else if (carIndex == 7)
-            break1 = 0.8f;
-        else if (carIndex == 8)
-            break1 = 0.6f;
-        else if (carIndex == 9)
-            break1 = 0.8f;
-
         //cool down 0.5 second
         if (coolDownTime < 0.5f)
 			return;
@@ -237,14 +171,6 @@ public class Showroom : MonoBehaviour
 			carIndex = 0;
 		}
 
-		SpawnCar();
-
-		// Reset only after a car has actually been spawned.
-		coolDownTime = 0;
-	}
-
-	public void negativeCarIndex()
-	{
         //speed & acceleration
         if (carIndex == 0)
             acc = 0.2f;
@@ -311,6 +237,14 @@ public class Showroom : MonoBehaviour
         else if (carIndex == 9)
             break1 = 0.8f;
 
+		SpawnCar();
+
+		// Reset only after a car has actually been spawned.
+		coolDownTime = 0;
+	}
+
+	public void negativeCarIndex()
+	{
         //cool down 0.5 second
         if (coolDownTime < 0.5f)
 			return;
@@ -324,6 +258,72 @@ public class Showroom : MonoBehaviour
 		{
 			carIndex = playerCars.Length - 1;
 		}
+
+        //speed & acceleration
+        if (carIndex == 0)
+            acc = 0.2f;
+        else if (carIndex == 1)
+            acc = 0.4f;
+        else if (carIndex == 2)
+            acc = 0.5f;
+        else if (carIndex == 3)
+            acc = 0.6f;
+        else if (carIndex == 4)
+            acc = 0.4f;
+        else if (carIndex == 5)
+            acc = 0.6f;
+        else if (carIndex == 6)
+            acc = 0.7f;
+        else if (carIndex == 7)
+            acc = 0.5f;
+        else if (carIndex == 8)
+            acc = 0.8f;
+        else if (carIndex == 9)
+            acc = 0.6f;
+
+        //handling
+        if (carIndex == 0)
+            handle = 0.5f;
+        else if (carIndex == 1)
+            handle = 0.3f;
+        else if (carIndex == 2)
+            handle = 0.6f;
+        else if (carIndex == 3)
+            handle = 0.4f;
+        else if (carIndex == 4)
+            handle = 0.8f;
+        else if (carIndex == 5)
+            handle = 0.5f;
+        else if (carIndex == 6)
+            handle = 0.7f;
+        else if (carIndex == 7)
+            handle = 0.4f;
+        else if (carIndex == 8)
+            handle = 0.6f;
+        else if (carIndex == 9)
+            handle = 0.8f;
+
+        //breaking
+        if (carIndex == 0)
+            break1 = 0.4f;
+        else if (carIndex == 1)
+            break1 = 0.5f;
+        else if (carIndex == 2)
+            break1 = 0.7f;
+        else if (carIndex == 3)
+            break1 = 0.4f;
+        else if (carIndex == 4)
+            break1 = 0.5f;
+        else if (carIndex == 5)
+            break1 = 0.7f;
+        else if (carIndex == 6)
+            break1 = 0.7f;
+        else if (carIndex == 7)
+            break1 = 0.8f;
+        else if (carIndex == 8)
+            break1 = 0.6f;
+        else if (carIndex == 9)
+            break1 = 0.8f;
 
 		SpawnCar();
 

@@ -183,12 +183,12 @@ public class JobTests
 		OpenShowroom();
 		Press("wait 0.6", "Showroom positiveCarIndex");
 		Assert.Equal("car1(Clone)", Player.name);
-		// Car 0's stats: the targets are taken before the step.
-		Assert.Equal((0.2f, 0.5f, 0.4f), (Showroom.Instance.acc, Showroom.Instance.handle, Showroom.Instance.break1));
+		// The targets are the spawned car's stats.
+		Assert.Equal((0.4f, 0.3f, 0.5f), (Showroom.Instance.acc, Showroom.Instance.handle, Showroom.Instance.break1));
 		var bar = Shown("accleration").GetComponent<Image>();
 		Assert.Equal(0.1, bar.fillAmount, 3);
 		Press("wait 0.1");
-		Assert.Equal(0.2, bar.fillAmount, 3);
+		Assert.Equal(0.4, bar.fillAmount, 3);
 	}
 
 	[Fact]
@@ -197,10 +197,10 @@ public class JobTests
 		Press("livwmenu next", "MenuHandlerMainMenu ShowroomMenu");
 		Assert.Null(Player);
 		Press("wait 0.6", "Showroom negativeCarIndex");
-		Assert.Equal("car9(Clone)", Player.name);
-		Press("Showroom positiveCarIndex");
-		// Inside the cool-down the car stays, but the targets become car 9's.
 		Assert.Equal(("car9(Clone)", 0.6f, 0.8f, 0.8f), (Player.name, Showroom.Instance.acc, Showroom.Instance.handle, Showroom.Instance.break1));
+		Press("Showroom positiveCarIndex");
+		// Inside the cool-down nothing changes.
+		Assert.Equal(("car9(Clone)", 0.6f), (Player.name, Showroom.Instance.acc));
 		Press("wait 0.6", "Showroom positiveCarIndex");
 		Assert.Equal("car0(Clone)", Player.name);
 	}

@@ -13,7 +13,7 @@ public class MenuHandlerGameplay : MonoBehaviour {
 		{
 			// Unity's overloaded equality treats a destroyed instance as null, so after a scene
 			// reload the new one is found.
-			if ((UnityEngine.Object)_Instance == (UnityEngine.Object)null)
+			if (_Instance == null)
 			{
 				_Instance = GameObject.FindObjectOfType<MenuHandlerGameplay> ();
 			}

@@ -27,7 +27,7 @@ public class MenuHandlerMainMenu : MonoBehaviour {
     {
         get
         {
-            if ((UnityEngine.Object)_Instance == (UnityEngine.Object)null)
+            if (_Instance == null)
             {
                 _Instance = GameObject.FindObjectOfType<MenuHandlerMainMenu>();
             }

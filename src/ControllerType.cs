@@ -9,20 +9,20 @@ public class ControllerType : MonoBehaviour
 		accelerometer
 	}
 
-	public ControllerType.controllerType _controllerType;
+	public controllerType _controllerType;
 
 	public Sprite enabledTexture;
 
 	private Sprite defaultTexture;
 
-	private Image sprite;
+	private Image image;
 
 	private void Awake()
 	{
 		// Captured before Update can swap the sprite, so this is the unhighlighted image restored
 		// later.
-		this.defaultTexture = base.GetComponent<Image>().sprite;
-		this.sprite = base.GetComponent<Image>();
+		this.defaultTexture = GetComponent<Image>().sprite;
+		this.image = GetComponent<Image>();
 		// Every instance stores 1 and enables tilt on load, whichever option it represents, so
 		// tilt is active at start.
 		this.waseem();
@@ -30,7 +30,7 @@ public class ControllerType : MonoBehaviour
 
 	public void Check()
 	{
-		if (this._controllerType == ControllerType.controllerType.keypad)
+		if (this._controllerType == controllerType.keypad)
 		{
 			PlayerPrefs.SetInt("ControllerType", 0);
 			// A Player may not exist in this scene; DontRequireReceiver keeps the message silent
@@ -40,7 +40,7 @@ public class ControllerType : MonoBehaviour
 				GameObject.FindGameObjectWithTag("Player").SendMessage("DisableAccelerometer", SendMessageOptions.DontRequireReceiver);
 			}
 		}
-		if (this._controllerType == ControllerType.controllerType.accelerometer)
+		if (this._controllerType == controllerType.accelerometer)
 		{
 			this.waseem();
 		}
@@ -61,21 +61,21 @@ public class ControllerType : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (PlayerPrefs.GetInt("ControllerType") == 0 && this._controllerType == ControllerType.controllerType.keypad && this.sprite.sprite != this.enabledTexture)
+		if (PlayerPrefs.GetInt("ControllerType") == 0 && this._controllerType == controllerType.keypad && this.image.sprite != this.enabledTexture)
 		{
-			this.sprite.sprite = this.enabledTexture;
+			this.image.sprite = this.enabledTexture;
 		}
-		if (PlayerPrefs.GetInt("ControllerType") == 1 && this._controllerType == ControllerType.controllerType.keypad && this.sprite.sprite != this.defaultTexture)
+		if (PlayerPrefs.GetInt("ControllerType") == 1 && this._controllerType == controllerType.keypad && this.image.sprite != this.defaultTexture)
 		{
-			this.sprite.sprite = this.defaultTexture;
+			this.image.sprite = this.defaultTexture;
 		}
-		if (PlayerPrefs.GetInt("ControllerType") == 1 && this._controllerType == ControllerType.controllerType.accelerometer && this.sprite.sprite != this.enabledTexture)
+		if (PlayerPrefs.GetInt("ControllerType") == 1 && this._controllerType == controllerType.accelerometer && this.image.sprite != this.enabledTexture)
 		{
-			this.sprite.sprite = this.enabledTexture;
+			this.image.sprite = this.enabledTexture;
 		}
-		if (PlayerPrefs.GetInt("ControllerType") == 0 && this._controllerType == ControllerType.controllerType.accelerometer && this.sprite.sprite != this.defaultTexture)
+		if (PlayerPrefs.GetInt("ControllerType") == 0 && this._controllerType == controllerType.accelerometer && this.image.sprite != this.defaultTexture)
 		{
-			this.sprite.sprite = this.defaultTexture;
+			this.image.sprite = this.defaultTexture;
 		}
 	}
 }

@@ -7,12 +7,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The game's jobs, pressed as a player would in the example's scenes: each test starts from
+/// The game's buttons, pressed as a player would in the example's scenes: each test starts from
 /// empty prefs in scene 0.
 /// </summary>
-public class JobTests
+public class GameTests
 {
-	public JobTests() => Host.Start();
+	public GameTests() => Host.Start();
 
 	static void Press(params string[] lines)
 	{
